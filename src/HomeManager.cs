@@ -371,7 +371,7 @@ public class HomeManager : MonoBehaviour {
     /// An unlocked level starts at once. A locked one opens the achievements panel instead.
     /// </summary>
     public void CheckLevelUnlocked(int levelId) {
-        if (GlobalsSingleton.Instance.UnlockedLevel[levelId]) {
+        if (GlobalsSingleton.Instance.LevelStars[levelId] >= 0) {
             GoToGame(levelId);
         }
         else {

@@ -101,7 +101,7 @@ public class LevelManager : MonoBehaviour {
     }
 
 	public void SetAdTimer(){
-		if (GlobalsSingleton.Instance.firstLaunch) {
+		if (GlobalsSingleton.Instance.NbGameLaunched == 0) {
 			AdTimer = 180;
 		} else {
 			AdTimer = 120;

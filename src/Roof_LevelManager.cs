@@ -113,7 +113,7 @@ public class Roof_LevelManager : MonoBehaviour {
 		string EventTitle="New Game";
 		Dictionary<string, object> eventdata = new Dictionary<string, object>();
 		eventdata.Add("New Game Car", (GlobalsSingleton.Instance.SelectedCar+1));
-		eventdata.Add("Nb Game Player", GlobalsSingleton.Instance.NBGamePlayed);
+		eventdata.Add("Nb Game Player", GlobalsSingleton.Instance.NbGameLaunched);
 		Analytics.CustomEvent(EventTitle, eventdata);
 	}
 	public void TimeDisplay()
