@@ -108,7 +108,7 @@ public static class Scenes
         for (int i = 0; i < names.Length; i++)
         {
             StrikedGift strike = Go(names[i], gifts.gameObject, typeof(RectTransform)).AddComponent<StrikedGift>();
-            strike.gameObject.AddComponent<Image>();
+            strike.gameObject.AddComponent<Text>().text = "struck";
             strike.wichone = i;
             refresher.Strikes.Add(strike);
         }

@@ -41,11 +41,13 @@ public class AchievmentsManager : MonoBehaviour {
 
 	void SetBasketBallGoalTxt()
 	{
-		
+		basketTxt.text=GlobalsSingleton.Instance.BasketBallGoal.ToString();
 	}
 	public void IncreaseBasketBallGoal()
 	{
-		
+		GlobalsSingleton.Instance.BasketBallGoal++;
+		GlobalsSingleton.Instance.SaveProgress();
+		SetBasketBallGoalTxt();
 	}
 
 	public void ShowAchievements()

@@ -44,8 +44,8 @@ namespace UnityEngine
         /// <summary>Loads a scene at once (the game's own loads wait for the end of the frame).</summary>
         public static void LoadScene(string name)
         {
-            foreach (GameObject g in objects.Where(g => !g.transform.root.gameObject.keep).ToList()) DestroyNow(g);
             if (!scenes.ContainsKey(name)) { Debug.LogError("Scene '" + name + "' couldn't be loaded: it is not registered"); return; }
+            foreach (GameObject g in objects.Where(g => !g.transform.root.gameObject.keep).ToList()) DestroyNow(g);
             activeScene = name;
             deferred = new List<Component>();
             try { scenes[name](); }

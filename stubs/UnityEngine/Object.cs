@@ -58,7 +58,7 @@ namespace UnityEngine
     public class GameObject : Object
     {
         public string tag = "Untagged";
-        internal bool activeSelf = true;
+        public bool activeSelf { get; internal set; } = true;
         internal bool keep;
         internal readonly List<Component> components = new List<Component>();
         public Transform transform { get; private set; }
