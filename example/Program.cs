@@ -14,6 +14,8 @@ public static class Program
     {
         CultureInfo.DefaultThreadCurrentCulture = CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
         Scenes.Register();
+        // The player starts Unity Ads at launch when the project's Ads service is on.
+        UnityEngine.Advertisements.Advertisement.Initialize("YOUR_UNITY_ADS_GAME_ID", true);
         Engine.LoadScene(args.Length > 0 ? args[0] : "Intro");
         string line;
         while ((line = Console.ReadLine()) != null)

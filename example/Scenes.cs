@@ -11,7 +11,13 @@ public static class Scenes
     {
         Engine.RegisterScene("Intro", Intro);
         Engine.RegisterScene("Home", Home);
+        Engine.RegisterScene("Level", Level);
         Engine.RegisterPrefab("AdsSingleton", () => Go("AdsSingleton").AddComponent<AdsSingleton>().gameObject);
+        for (int i = 1; i <= 3; i++)
+        {
+            string name = "Car_" + i + "_Jointed";
+            Engine.RegisterPrefab(name, () => StuntCar(name));
+        }
     }
 
     // ---- helpers ----
@@ -53,6 +59,38 @@ public static class Scenes
         Camera cam = Add<Camera>("Main Camera");
         cam.tag = "MainCamera";
         return cam;
+    }
+
+    /// <summary>A car: controller, Rigidbody, collider and four wheels half a unit below its
+    /// origin, so it stands on the ground at height 0.5.</summary>
+    public static GameObject Car(string name)
+    {
+        GameObject car = Go(name);
+        car.tag = "Player";
+        RCC_CarControllerV3 controller = car.AddComponent<RCC_CarControllerV3>();
+        car.AddComponent<Rigidbody>();
+        car.AddComponent<BoxCollider>();
+        WheelCollider Wheel(string wheel, float x, float z)
+        {
+            WheelCollider w = Add<WheelCollider>(wheel, car);
+            w.transform.localPosition = new Vector3(x, -0.5f, z);
+            return w;
+        }
+        controller.FrontLeftWheelCollider = Wheel("FrontLeftWheel", -0.8f, 1.3f);
+        controller.FrontRightWheelCollider = Wheel("FrontRightWheel", 0.8f, 1.3f);
+        controller.RearLeftWheelCollider = Wheel("RearLeftWheel", -0.8f, -1.3f);
+        controller.RearRightWheelCollider = Wheel("RearRightWheel", 0.8f, -1.3f);
+        return car;
+    }
+
+    static GameObject StuntCar(string name)
+    {
+        GameObject car = Car(name);
+        car.AddComponent<Player_AirTime>();
+        car.AddComponent<DegreeTracker>();
+        car.AddComponent<PlayerInteraction>();
+        car.AddComponent<SetRCCSettings>();
+        return car;
     }
 
     // ---- scenes ----
@@ -112,5 +150,53 @@ public static class Scenes
             strike.wichone = i;
             refresher.Strikes.Add(strike);
         }
+    }
+
+    static void Level()
+    {
+        MainCamera().gameObject.AddComponent<RCC_Camera>();
+        GameObject canvas = Go("Canvas", null, typeof(RectTransform));
+        Txt("PlayerScoreTxt", canvas.transform).text = "0";
+        Text airTime = Txt("AirTimeTxt", canvas.transform);
+        airTime.gameObject.AddComponent<CanvasGroup>().alpha = 0;
+
+        LevelManager lm = Add<LevelManager>("LevelManager");
+        lm.PlayerCashTxt = Txt("PlayerCashTxt", canvas.transform);
+        lm.LoadingPanelCg = Panel("LoadingPanel", canvas, true);
+        lm.EndPanelCg = Panel("EndPanel", canvas, false);
+        lm.GameOverTr = Go("GameOver", lm.EndPanelCg.gameObject, typeof(RectTransform)).transform;
+        lm.GameOverTr.localScale = Vector3.zero;
+        lm.ScoreLeftToSaveTxt = Txt("ScoreLeftToSaveTxt", lm.GameOverTr);
+        lm.PlayerCashEndTxt = Txt("PlayerCashEndTxt", lm.EndPanelCg);
+        foreach (string panel in new[] { "SaveCashPanel", "WatchVideoPanel" })
+        {
+            CanvasGroup cg = Panel(panel, lm.EndPanelCg.gameObject, false);
+            Btn(panel.Replace("Panel", "Bt"), cg);
+            lm.EndCgDelayed.Add(cg);
+        }
+        lm.CashAS = Add<AudioSource>("CashAS", lm.gameObject);
+        lm.WinScoreAS = Add<AudioSource>("WinScoreAS", lm.gameObject);
+        lm.FlyAS = Add<AudioSource>("FlyAS", lm.gameObject);
+        lm.WhooshAS = Add<AudioSource>("WhooshAS", lm.gameObject);
+        lm.WhooshOutAS = Add<AudioSource>("WhooshOutAS", lm.gameObject);
+
+        for (int i = 0; i < 2; i++)
+        {
+            GameObject spawn = Go("Spawn" + (i + 1));
+            spawn.tag = "Spawn";
+            spawn.transform.position = new Vector3(0, 0.5f, i * 200);
+        }
+        GameObject ai = Go("AICar");
+        ai.transform.position = new Vector3(10, 0.5f, 20);
+        ai.AddComponent<RCC_AICarController>();
+        ai.AddComponent<ResetIaCars>();
+        ai.AddComponent<Rigidbody>();
+        ai.AddComponent<BoxCollider>();
+        BoxCollider floor = Add<BoxCollider>("Floor");
+        floor.tag = "Floor";
+        floor.isTrigger = true;
+        floor.transform.position = new Vector3(0, -20, 0);
+        Add<BoxCollider>("Ground");
+        Add<RCC_ResetScene>("SceneReset");
     }
 }

@@ -171,6 +171,7 @@ public class Player_AirTime : MonoBehaviour {
 	void AddAirTimeScore(){
 		// Rounds up, e.g. 150.2 air time scores 151.
 		float wonAirTime = Mathf.Ceil (airtime);
+		float wonJumpDist = jumpDist;
 
         if (lvl) {
             lvl.TotalScore += wonAirTime;
@@ -180,7 +181,7 @@ public class Player_AirTime : MonoBehaviour {
                     lvl.TotalScoreTxt.transform.DOScale(1.0f, 0.25f).SetDelay(0.75f);
                 }).OnComplete(
                     ()=> {
-                        lvl.AddScore(jumpDist);
+                        lvl.AddScore(wonJumpDist);
                     }
                     );
 

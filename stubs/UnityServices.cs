@@ -15,7 +15,7 @@ namespace UnityEngine.Advertisements
 
     public static class Advertisement
     {
-        static bool initialized;
+        internal static bool initialized;
         /// <summary>The result the next video reports; a test may set another.</summary>
         public static ShowResult nextResult = ShowResult.Finished;
 

@@ -116,6 +116,7 @@ namespace UnityEngine
             Time.frameCount = 0; Time.timeScale = 1;
             Physics.gravity = new Vector3(0, -9.81f, 0);
             Random.rng = new System.Random(1);
+            Advertisements.Advertisement.initialized = false;
         }
 
         // ---- the frame ----
