@@ -12,11 +12,14 @@ public static class Scenes
         Engine.RegisterScene("Intro", Intro);
         Engine.RegisterScene("Home", Home);
         Engine.RegisterScene("Level", Level);
+        Engine.RegisterScene("Roof", Roof);
         Engine.RegisterPrefab("AdsSingleton", () => Go("AdsSingleton").AddComponent<AdsSingleton>().gameObject);
         for (int i = 1; i <= 3; i++)
         {
             string name = "Car_" + i + "_Jointed";
+            string roofCar = "RoofCar" + i;
             Engine.RegisterPrefab(name, () => StuntCar(name));
+            Engine.RegisterPrefab(roofCar, () => Car(roofCar));
         }
     }
 
@@ -198,5 +201,38 @@ public static class Scenes
         floor.transform.position = new Vector3(0, -20, 0);
         Add<BoxCollider>("Ground");
         Add<RCC_ResetScene>("SceneReset");
+    }
+
+    static void Roof()
+    {
+        MainCamera().gameObject.AddComponent<RCC_Camera>();
+        GameObject canvas = Go("Canvas", null, typeof(RectTransform));
+        Roof_LevelManager rm = Add<Roof_LevelManager>("Roof_LevelManager");
+        rm.CarLoaderParticle = "RoofCar";
+        rm.TimeLeft = 60;
+        rm.Levels = new GameObject[3];
+        for (int i = 0; i < rm.Levels.Length; i++)
+        {
+            rm.Levels[i] = Go("RoofLevel" + (i + 1));
+            Add<RCC_AICarController>("AICar" + (i + 1), rm.Levels[i]);
+        }
+        rm.LevelInfos = Txt("LevelInfos", canvas.transform);
+        rm.TimeLabel = Txt("TimeLabel", canvas.transform);
+        rm.LoadingPanel = Panel("LoadingPanel", canvas, true);
+        rm.PausePanel = Panel("PausePanel", canvas, false);
+        rm.GameWinPanel = Panel("GameWinPanel", canvas, false);
+        rm.Result = Txt("Result", rm.GameWinPanel);
+        rm.StarsFill = Go("StarsFill", rm.GameWinPanel.gameObject, typeof(RectTransform)).AddComponent<Image>();
+        rm.StarsFill.fillAmount = 0;
+        rm.GameWinEndPanel = Panel("GameWinEndPanel", canvas, false);
+        rm.GameOverPanel = Panel("GameOverPanel", canvas, false);
+        rm.GameOverText = Txt("GameOverText", rm.GameOverPanel);
+        rm.GameOverResultPanel = Txt("GameOverResult", rm.GameOverPanel);
+        rm.GameLooseEndPanel = Panel("GameLooseEndPanel", canvas, false);
+        rm.CoinSound = new AudioClip { name = "Coin" };
+        Add<StartPoint>("StartPoint").transform.position = new Vector3(0, 30, 0);
+        GameObject reset = Btn("ResetBt", canvas.transform);
+        reset.AddComponent<LevelReset>();
+        reset.transform.position = new Vector3(1220, 680, 0);
     }
 }
