@@ -84,11 +84,13 @@ public static class Program
     /// <summary>The screen: shown panels, active buttons and texts.</summary>
     static void Look()
     {
-        Console.WriteLine("scene " + UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+        Console.WriteLine("scene " + UnityEngine.SceneManagement.SceneManager.GetActiveScene().name + (Time.timeScale != 1 ? ", time scale " + Time.timeScale : ""));
         foreach (CanvasGroup cg in Object.FindObjectsOfType<CanvasGroup>().Where(Shown))
             Console.WriteLine("  panel " + cg.name + (cg.alpha < 1 ? " (alpha " + cg.alpha.ToString("0.00") + ")" : ""));
         foreach (Button b in Object.FindObjectsOfType<Button>().Where(Shown))
             Console.WriteLine("  button " + b.name);
+        foreach (Image i in Object.FindObjectsOfType<Image>().Where(Shown))
+            Console.WriteLine("  image " + i.name + " " + i.color + (i.fillAmount < 1 ? " fill " + i.fillAmount.ToString("0.00") : ""));
         foreach (Text t in Object.FindObjectsOfType<Text>().Where(x => x.text != "" && Shown(x)))
             Console.WriteLine("  text " + t.name + ": " + t.text.Replace("\n", " | "));
     }

@@ -11,6 +11,7 @@ public static class Scenes
     {
         Engine.RegisterScene("Intro", Intro);
         Engine.RegisterScene("Home", Home);
+        Engine.RegisterScene("Rumble", Rumble);
         Engine.RegisterScene("Level", Level);
         Engine.RegisterScene("Roof", Roof);
         Engine.RegisterPrefab("AdsSingleton", () => Go("AdsSingleton").AddComponent<AdsSingleton>().gameObject);
@@ -20,6 +21,8 @@ public static class Scenes
             string roofCar = "RoofCar" + i;
             Engine.RegisterPrefab(name, () => StuntCar(name));
             Engine.RegisterPrefab(roofCar, () => Car(roofCar));
+            string paraCar = "ParaCar" + i;
+            Engine.RegisterPrefab(paraCar, () => ParaCar(paraCar));
         }
     }
 
@@ -93,6 +96,20 @@ public static class Scenes
         car.AddComponent<DegreeTracker>();
         car.AddComponent<PlayerInteraction>();
         car.AddComponent<SetRCCSettings>();
+        return car;
+    }
+
+    /// <summary>A car with a camera target and the parachute, whose second child is the glider,
+    /// folded to scale 0.</summary>
+    static GameObject ParaCar(string name)
+    {
+        GameObject car = Car(name);
+        Go("CamTarget", car).transform.localPosition = new Vector3(0, 1, 0);
+        Parachutte para = Add<Parachutte>("Parachutte", car);
+        para.gameObject.AddComponent<AudioSource>();
+        para.ParaStrength = 10;
+        Go("Harness", para.gameObject);
+        Go("Glider", para.gameObject).transform.localScale = Vector3.zero;
         return car;
     }
 
@@ -234,5 +251,40 @@ public static class Scenes
         GameObject reset = Btn("ResetBt", canvas.transform);
         reset.AddComponent<LevelReset>();
         reset.transform.position = new Vector3(1220, 680, 0);
+    }
+
+    static void Rumble()
+    {
+        MainCamera().gameObject.AddComponent<UnityStandardAssets.Utility.SmoothFollow>();
+        GameObject canvas = Go("Canvas", null, typeof(RectTransform));
+        RumbleOverdriveManager rm = Add<RumbleOverdriveManager>("RumbleOverdriveManager");
+        rm.CarLoaderParticle = "ParaCar";
+        rm.Levels = new GameObject[3];
+        for (int i = 0; i < rm.Levels.Length; i++) rm.Levels[i] = Go("RumbleLevel" + (i + 1));
+        rm.PausePanel = Panel("PausePanel", canvas, false);
+        rm.CarControll = Panel("CarControls", canvas, true);
+        rm.Stick = Panel("Stick", canvas, true);
+        rm.TutorialParaBt = Go("TutorialParaBt", canvas, typeof(RectTransform)).AddComponent<Image>();
+        rm.TutorialParaBt.gameObject.SetActive(false);
+        rm.UseStickBt = Go("UseStickBt", canvas, typeof(RectTransform)).AddComponent<Image>();
+        rm.UseStickBt.gameObject.SetActive(false);
+        rm.GameOverPanel = Panel("GameOverPanel", canvas, false);
+        rm.GameOverContinuePanel = Panel("GameOverContinuePanel", canvas, false);
+        rm.ClosingWall = Go("ClosingWall");
+        Add<StartPoint>("StartPoint").transform.position = new Vector3(0, 200, 0);
+
+        GameObject open = Btn("OpenParaglider", canvas.transform);
+        open.transform.position = new Vector3(1180, 120, 0);
+        ParachutteTrigger zone = Add<ParachutteTrigger>("ParaZone");
+        zone.gameObject.AddComponent<BoxCollider>().isTrigger = true;
+        zone.ParaBt = open.AddComponent<Image>();
+
+        LandingPad pad = Add<LandingPad>("LandingPad");
+        pad.gameObject.AddComponent<BoxCollider>().isTrigger = true;
+        pad.transform.position = new Vector3(0, 0, 300);
+        pad.TargetCenter = Go("TargetCenter", pad.gameObject).transform;
+        pad.ScorePanel = Panel("ScorePanel", canvas, false);
+        pad.ContinuePanel = Panel("ContinuePanel", canvas, false);
+        Add<GameResult>("GameResult").ScoreTxt = Txt("ScoreTxt", pad.ScorePanel);
     }
 }

@@ -31,8 +31,8 @@ public class LandingPad : MonoBehaviour
         {
             AllReadyLanded = true;
             _rm.Landed = true;
-            FindObjectOfType<RCC_CarControllerV3>().canControl = false;
             FindObjectOfType<Parachutte>().ClosePara();
+            FindObjectOfType<RCC_CarControllerV3>().canControl = false;
             StartCoroutine("WaitForStop");
         }
     }

@@ -96,6 +96,8 @@ public class RumbleOverdriveManager : MonoBehaviour {
 	//BUTTONS EVENTS
 	public void GoHome()
 	{
+		// timeScale persists into the next scene, so it is restored before loading.
+		Time.timeScale = 1f;
 		AdsSingleton.Instance.ShowInterScreenBannerNow();
 		System.GC.Collect();
 		Application.LoadLevel("Home");

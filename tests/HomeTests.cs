@@ -111,9 +111,10 @@ public class HomeTests : World
         hm.CheckLevelUnlocked(2);
         Assert.Equal(2, Globals.SelectedLevel);
         Assert.Equal(1, Globals.SelectedCar);
-        Engine.Run(1.6f);
+        Engine.Run(1.4f);
         Assert.Equal(1, Panel("LoadingPanel").alpha);
-        Assert.Contains("Scene 'Rumble'", log.ToString());
+        Engine.Run(0.2f);
+        Assert.Equal("Rumble", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
     }
 
     [Fact]

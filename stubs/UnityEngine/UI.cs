@@ -32,9 +32,11 @@ namespace UnityEngine.UI
         public float fillAmount = 1;
     }
 
-    public class Button : Behaviour
+    /// <summary>A click on it runs onClick.</summary>
+    public class Button : Behaviour, EventSystems.IPointerClickHandler
     {
         public Events.UnityEvent onClick = new Events.UnityEvent();
+        public void OnPointerClick(EventSystems.PointerEventData eventData) { onClick.Invoke(); }
     }
 }
 
