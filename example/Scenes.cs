@@ -2,6 +2,7 @@
 // fields its scripts read. Build index = registration order.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -15,6 +16,21 @@ public static class Scenes
         Engine.RegisterScene("Level", Level);
         Engine.RegisterScene("Roof", Roof);
         Engine.RegisterPrefab("AdsSingleton", () => Go("AdsSingleton").AddComponent<AdsSingleton>().gameObject);
+        Engine.RegisterPrefab("MenuUI", () =>
+        {
+            GameObject menu = Go("MenuUI");
+            menu.AddComponent<SceneAndURLLoader>();
+            Add<PauseMenu>("PauseMenu", menu);
+            return menu;
+        });
+        Engine.RegisterPrefab("EditorPage", () => Go("EditorPage", null, typeof(RectTransform)));
+        Engine.RegisterPrefab("EditorButton", () =>
+        {
+            GameObject button = Go("EditorButton", null, typeof(RectTransform));
+            button.AddComponent<Button>();
+            Go("Text", button, typeof(RectTransform)).AddComponent<Text>();
+            return button;
+        });
         for (int i = 1; i <= 3; i++)
         {
             string name = "Car_" + i + "_Jointed";
@@ -174,8 +190,16 @@ public static class Scenes
 
     static void Level()
     {
-        MainCamera().gameObject.AddComponent<RCC_Camera>();
+        Camera cam = MainCamera();
+        cam.gameObject.AddComponent<RCC_Camera>();
+        cam.transform.position = new Vector3(0, 10, -10);
+        cam.transform.eulerAngles = new Vector3(20, 0, 0);
         GameObject canvas = Go("Canvas", null, typeof(RectTransform));
+        CameraSwitch views = cam.gameObject.AddComponent<CameraSwitch>();
+        views.objects = new[] { "ChaseView", "TopView", "SideView" }.Select(view => Go(view, cam.gameObject)).ToArray();
+        views.objects[1].SetActive(false);
+        views.objects[2].SetActive(false);
+        views.text = Txt("CameraTxt", canvas.transform);
         Txt("PlayerScoreTxt", canvas.transform).text = "0";
         Text airTime = Txt("AirTimeTxt", canvas.transform);
         airTime.gameObject.AddComponent<CanvasGroup>().alpha = 0;
@@ -218,6 +242,27 @@ public static class Scenes
         floor.transform.position = new Vector3(0, -20, 0);
         Add<BoxCollider>("Ground");
         Add<RCC_ResetScene>("SceneReset");
+
+        Add<MenuSceneLoader>("MenuSceneLoader").menuUI = (GameObject)Resources.Load("MenuUI");
+        Add<UnityStandardAssets.SceneUtils.PlaceTargetWithMouse>("AITarget").setTargetOn = ai;
+        RCC_AIWaypointsContainer path = Add<RCC_AIWaypointsContainer>("Waypoints");
+        for (int i = 0; i < 3; i++)
+        {
+            path.waypoints.Add(Go("Waypoint" + (i + 1), path.gameObject).transform);
+            path.waypoints[i].position = new Vector3(0, 0, 50 * (i + 1));
+        }
+        RCC_AIBrakeZonesContainer zones = Add<RCC_AIBrakeZonesContainer>("BrakeZones");
+        RCC_AIBrakeZone zone = Add<RCC_AIBrakeZone>("BrakeZone1", zones.gameObject);
+        zone.gameObject.AddComponent<BoxCollider>().size = new Vector3(10, 2, 20);
+        zone.transform.position = new Vector3(0, 0, 100);
+        zones.brakeZones.Add(zone.transform);
+        ScreenShotAction shot = Add<ScreenShotAction>("ScreenShotZone");
+        shot.gameObject.AddComponent<BoxCollider>().isTrigger = true;
+        shot.TCanvas = canvas;
+        shot.CutCamera = Add<Camera>("CutCamera").gameObject;
+        shot.CutCamera.SetActive(false);
+        Add<PngUploader>("PngUploader");
+        Add<ShockWaveDummy>("ShockWave");
     }
 
     static void Roof()
@@ -248,6 +293,13 @@ public static class Scenes
         rm.GameLooseEndPanel = Panel("GameLooseEndPanel", canvas, false);
         rm.CoinSound = new AudioClip { name = "Coin" };
         Add<StartPoint>("StartPoint").transform.position = new Vector3(0, 30, 0);
+        LevelEditor editor = Add<LevelEditor>("LevelEditor");
+        editor.Prefabs = new[] { "Car_", "RoofCar", "ParaCar" }.SelectMany(car => new[] { 1, 2, 3 }
+            .Select(i => Resources.Load(car == "Car_" ? car + i + "_Jointed" : car + i))).ToArray();
+        editor.PagePrefab = (GameObject)Resources.Load("EditorPage");
+        editor.BtPrefab = (GameObject)Resources.Load("EditorButton");
+        editor.PanelContainer = Go("EditorPanel", canvas, typeof(RectTransform)).transform;
+        editor.PanelLabel = Txt("EditorPageTxt", canvas.transform);
         GameObject reset = Btn("ResetBt", canvas.transform);
         reset.AddComponent<LevelReset>();
         reset.transform.position = new Vector3(1220, 680, 0);

@@ -29,5 +29,9 @@ public class RCC_Camera : MonoBehaviour
 public class RCC_AICarController : MonoBehaviour
 {
     public Transform target;
-    public void SetTarget(Transform newTarget) { target = newTarget; }
+    public void SetTarget(Transform newTarget)
+    {
+        target = newTarget;
+        Debug.Log(name + " targets " + newTarget.name + " at " + newTarget.position);
+    }
 }
