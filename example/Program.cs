@@ -32,7 +32,7 @@ public static class Program
         return GameObject.Find(name) ?? throw new ArgumentException("no active object named " + name);
     }
 
-    public static void Command(string line)
+    static void Command(string line)
     {
         string[] w = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
         if (w.Length == 0 || w[0].StartsWith("#")) return;

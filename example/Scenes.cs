@@ -85,7 +85,7 @@ public static class Scenes
 
     /// <summary>A car: controller, Rigidbody, collider and four wheels half a unit below its
     /// origin, so it stands on the ground at height 0.5.</summary>
-    public static GameObject Car(string name)
+    static GameObject Car(string name)
     {
         GameObject car = Go(name);
         car.tag = "Player";

@@ -84,7 +84,7 @@ namespace DG.Tweening
         }
 
         /// <summary>Kills the tweens with that id or target, without completing them.</summary>
-        public static int Kill(object targetOrId, bool complete = false)
+        public static int Kill(object targetOrId)
         {
             return tweens.RemoveAll(t => Equals(t.id, targetOrId) || ReferenceEquals(t.target, targetOrId));
         }

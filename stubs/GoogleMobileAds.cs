@@ -10,19 +10,17 @@ public class GoogleMobileAdBanner
 {
     public int id, width, height, x, y;
     public bool ShowOnLoad = true;
-    public bool IsLoaded, IsOnScreen;
     public event Action<GoogleMobileAdBanner> OnLoadedAction;
 
     internal void Loaded()
     {
-        IsLoaded = true;
         Debug.Log("Banner " + id + " loaded (" + width + "x" + height + ")");
         if (ShowOnLoad) Show();
         OnLoadedAction?.Invoke(this);
     }
 
-    public void Show() { IsOnScreen = true; Debug.Log("Banner " + id + " shown at " + x + "," + y); }
-    public void Hide() { IsOnScreen = false; Debug.Log("Banner " + id + " hidden"); }
+    public void Show() { Debug.Log("Banner " + id + " shown at " + x + "," + y); }
+    public void Hide() { Debug.Log("Banner " + id + " hidden"); }
     public void SetBannerPosition(int x, int y) { this.x = x; this.y = y; Debug.Log("Banner " + id + " placed at " + x + "," + y); }
 }
 

@@ -13,7 +13,7 @@ public class RCC_CarControllerV3 : MonoBehaviour
 /// <summary>One settings object, under both of the plug-in's names.</summary>
 public class RCC_Settings
 {
-    public enum ControllerType { Keyboard, Mobile, XBox360One, Custom }
+    public enum ControllerType { Keyboard, Mobile }
     static RCC_Settings settings;
     public static RCC_Settings Instance { get { return settings ?? (settings = new RCC_Settings()); } }
     public static RCC_Settings instance { get { return Instance; } }

@@ -176,7 +176,7 @@ namespace UnityEngine
 
         internal static IEnumerable<Object> Find(Type type)
         {
-            return objects.Where(g => g.activeInHierarchy).SelectMany(g => type.IsInstanceOfType(g) ? new Object[] { g } : g.GetComponents().Where(type.IsInstanceOfType).Cast<Object>());
+            return objects.Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents().Where(type.IsInstanceOfType));
         }
 
         // ---- objects ----
@@ -321,9 +321,9 @@ namespace UnityEngine
 
         internal static bool Send(MonoBehaviour b, string name, object arg)
         {
-            if (Method(b.GetType(), name, 1) != null) { Call(b, name, arg); return true; }
-            if (Method(b.GetType(), name, 0) != null) { Call(b, name); return true; }
-            return false;
+            if (Method(b.GetType(), name, 1) == null) return false;
+            Call(b, name, arg);
+            return true;
         }
 
         class Contact { public GameObject a, b; public bool trigger; }
@@ -372,7 +372,6 @@ namespace UnityEngine
                     {
                         c.stack.Pop();
                         if (c.stack.Count > 0) continue;
-                        c.done = true;
                         coroutines.Remove(c);
                         return;
                     }
@@ -401,7 +400,6 @@ namespace UnityEngine
         internal object wait;
         internal double resumeAt;
         internal int frame;
-        internal bool done;
 
         internal bool Ready()
         {
@@ -410,7 +408,6 @@ namespace UnityEngine
                 case WaitForSeconds _: return Engine.time >= resumeAt - 1e-6;
                 case WaitUntil u: return u.predicate();
                 case WWW w: return w.isDone;
-                case Coroutine c: return c.done;
                 default: return true;
             }
         }

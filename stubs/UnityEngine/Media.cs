@@ -13,13 +13,11 @@ namespace UnityEngine
 
     public class AudioSource : Behaviour
     {
-        public AudioClip clip;
         public float volume = 1;
         public bool loop;
-        public bool isPlaying { get; private set; }
         public int playCount;
 
-        public void Play() { isPlaying = true; playCount++; }
+        public void Play() { playCount++; }
         public static void PlayClipAtPoint(AudioClip clip, Vector3 position) { Debug.Log("PlayClipAtPoint " + (clip ? clip.name : "null") + " " + position); }
     }
 
@@ -99,7 +97,6 @@ namespace UnityEngine
         static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
         readonly System.Threading.Tasks.Task task;
         public string error { get; private set; }
-        public string text { get; private set; }
         public bool isDone { get { return task.IsCompleted; } }
 
         public WWW(string url, WWWForm form)
@@ -112,7 +109,6 @@ namespace UnityEngine
             try
             {
                 HttpResponseMessage r = await client.PostAsync(url, form.content);
-                text = await r.Content.ReadAsStringAsync();
                 if (!r.IsSuccessStatusCode) error = (int)r.StatusCode + " " + r.ReasonPhrase;
             }
             catch (Exception e) { error = e.InnerException?.Message ?? e.Message; }

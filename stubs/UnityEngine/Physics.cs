@@ -63,7 +63,6 @@ namespace UnityEngine
     {
         public GameObject gameObject;
         public Collision(GameObject other) { gameObject = other; }
-        public Collider collider { get { return gameObject.GetComponent<Collider>(); } }
     }
 
     public class Camera : Behaviour

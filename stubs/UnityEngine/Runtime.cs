@@ -11,7 +11,6 @@ namespace UnityEngine
         public static float timeScale = 1;
         public static int frameCount;
         public static float deltaTime { get { return Engine.FrameTime * timeScale; } }
-        public static float time { get { return (float)Engine.time; } }
     }
 
     public enum KeyCode { None, Space, Return, Escape, A, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z }
