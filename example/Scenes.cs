@@ -83,14 +83,14 @@ public static class Scenes
         return cam;
     }
 
-    /// <summary>A car: controller, Rigidbody, collider and four wheels half a unit below its
-    /// origin, so it stands on the ground at height 0.5.</summary>
+    /// <summary>A car: controller, Rigidbody of a car's mass, collider and four wheels half a unit
+    /// below its origin, so it stands on the ground at height 0.5.</summary>
     static GameObject Car(string name)
     {
         GameObject car = Go(name);
         car.tag = "Player";
         RCC_CarControllerV3 controller = car.AddComponent<RCC_CarControllerV3>();
-        car.AddComponent<Rigidbody>();
+        car.AddComponent<Rigidbody>().mass = 1000;
         car.AddComponent<BoxCollider>();
         WheelCollider Wheel(string wheel, float x, float z)
         {

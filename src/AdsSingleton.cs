@@ -51,6 +51,11 @@ public class AdsSingleton : MonoBehaviour {
 	}
 	public void LoadSmartBanner()
 	{
+		if(SmartBanner!=null)
+		{
+			// The banner of an earlier Home visit is destroyed, so at most one smart banner exists.
+			GoogleMobileAd.DestroyBanner(SmartBanner.id);
+		}
 		SmartBanner=GoogleMobileAd.CreateAdBanner(TextAnchor.UpperCenter,GADBannerSize.SMART_BANNER);
 		Debug.Log("Preparing Smart Banner *************************");
 		if(SmartBanner!=null)

@@ -73,8 +73,10 @@ public class DegreeTracker : MonoBehaviour {
 			halfLeftBarrelRoll = false;
 
 			lvl.AddScore(500);
-			// Tracking stops after the first scored trick, so a jump awards at most 500.
+			// Tracking stops after a scored trick, so a frame awards at most 500; Player_AirTime
+			// starts it again from the new angles while the car is still airborne.
 			started = false;
+			return;
 		}
 
 		if (zDelta > 150 && zDelta < 180 && !halfRightBarrelRoll && !halfLeftBarrelRoll)
@@ -90,6 +92,7 @@ public class DegreeTracker : MonoBehaviour {
 			
 			lvl.AddScore(500);
 			started = false;
+			return;
 		}	
 	
 		if (yDelta > 150 && yDelta < 180 && !half360left && !half360right)

@@ -51,9 +51,10 @@ public class LandingPad : MonoBehaviour
         intscore = Mathf.Clamp(intscore, 2, 500000);
         // The displayed value is the clamped score times 80, so it is never below 160.
         FindObjectOfType<GameResult>().DisplayScore(intscore * 80);
-        // Opens the next level's entry before advancing SelectedLevel, so the save below records
-        // it.
-        GlobalsSingleton.Instance.LevelStars[GlobalsSingleton.Instance.SelectedLevel + 1] = 0;
+        // Opens the next level's entry, if still locked, before advancing SelectedLevel, so the
+        // save below records it.
+        if (GlobalsSingleton.Instance.LevelStars[GlobalsSingleton.Instance.SelectedLevel + 1] < 0)
+            GlobalsSingleton.Instance.LevelStars[GlobalsSingleton.Instance.SelectedLevel + 1] = 0;
         GlobalsSingleton.Instance.SelectedLevel++;
         GlobalsSingleton.Instance.SaveProgress();
         Tools3WG.ShowMeThatFuckingCanvas(ContinuePanel, true, 2f, 1f);

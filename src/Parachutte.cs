@@ -145,7 +145,7 @@ public class Parachutte : MonoBehaviour {
             CarRb.transform.localEulerAngles = new Vector3 (rotationX, CarRb.transform.localEulerAngles.y, CarRb.transform.localEulerAngles.z);
             CarRb.transform.Rotate (0, Hforce * RotSpeed, 0f);
 
-            Vector3 Linea = CarRb.position;
+            Vector3 Linea = Vector3.zero;
 
             //This is the force that keep you floting
             Vector3 Linea1 = new Vector3 (0, 1, 0) * ParaStrength;

@@ -21,6 +21,8 @@ public class RCC_AIWaypointsContainer : MonoBehaviour{
 		// Each waypoint gets a small solid sphere and a wire sphere with a radius of 20.
 		for (int i = 0; i < waypoints.Count; i++) {
 			
+			if (!waypoints [i])
+				continue;
 			Gizmos.color = new Color (0f, 1f, 1f, .3f);
 			Gizmos.DrawSphere (waypoints [i].transform.position, 2f);
 			Gizmos.DrawWireSphere (waypoints [i].transform.position, 20f);

@@ -181,8 +181,9 @@ public class Roof_LevelManager : MonoBehaviour {
 			Result.text=string.Empty;
 			StartCoroutine("DisplayGameResult");
 			GlobalsSingleton.Instance.LevelStars[GlobalsSingleton.Instance.SelectedLevel]=CollectedStars;
-			// This clears the next level's stars, so LevelStars needs an entry one past the
-			// current level.
+			// This opens the next level while it is locked, so LevelStars needs an entry one past
+			// the current level.
+			if(GlobalsSingleton.Instance.LevelStars[GlobalsSingleton.Instance.SelectedLevel+1]<0)
 			GlobalsSingleton.Instance.LevelStars[GlobalsSingleton.Instance.SelectedLevel+1]=0;
 			GlobalsSingleton.Instance.SaveProgress();
 			CarScript.canControl=false;

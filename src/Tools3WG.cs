@@ -181,7 +181,7 @@ public static class Tools3WG
             if (!isScalingCanvasFromGameObjectUp)
             {
                 isScalingCanvasFromGameObjectUp = true;
-                rf.DOScale(new Vector3(initialsize, initialsize, initialsize), 0.75f).OnComplete(
+                rf.DOScale(new Vector3(initialsize, initialsize, initialsize), 0.75f).SetDelay(0.1f).OnComplete(
                 () =>
                 {
                     isScalingCanvasFromGameObjectUp = false;
@@ -361,7 +361,7 @@ public static class Tools3WG
         {
             go.alpha = 0;
             go.interactable = false;
-            go.blocksRaycasts = true;
+            go.blocksRaycasts = false;
 
         }
         objlist = null;

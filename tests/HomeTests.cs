@@ -171,11 +171,12 @@ public class HomeTests : World
         Engine.LoadScene("Home");
         Engine.Frame();
         Assert.True(ads == AdsSingleton.Instance);
+        Assert.Equal(1, log.ToString().Split('\n').Count(l => l.EndsWith(" destroyed")));
 
         ads.ShowInterScrenBanner();
         ads.ShowInterScrenBanner();
         Engine.Frame();
-        Assert.Contains(" destroyed", log.ToString());
+        Assert.Equal(2, log.ToString().Split('\n').Count(l => l.EndsWith(" destroyed")));
         ads.ShowAd();
         Assert.Contains("Unity Ads video", log.ToString());
         ads.MoreGame();

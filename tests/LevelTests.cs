@@ -112,6 +112,7 @@ public class LevelTests : World
         Assert.Contains("\"PlayerCash\": 1250", SaveFile);
         Engine.Run(1.1f);
         Assert.Equal("0", lm.TotalScoreTxt.text);
+        Assert.True(lm.PlayerCashTxt.text == "1250" && lm.PlayerCashEndTxt.text == "1250");
     }
 
     [Fact]

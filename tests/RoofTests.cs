@@ -71,6 +71,10 @@ public class RoofTests : World
         Engine.Run(5);
         Assert.Equal(1980, Globals.PlayerCash);
         Assert.Equal("", rm.GameOverResultPanel.text);
+
+        Start(0);
+        rm.GameWin();
+        Assert.Equal(2, Globals.LevelStars[1]);
     }
 
     [Fact]

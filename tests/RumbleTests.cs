@@ -88,6 +88,12 @@ public class RumbleTests : World
         Assert.Equal(Vector3.one, Glider.localScale);
         Assert.Equal(0.65f, para.GetComponent<AudioSource>().volume);
         Assert.True(Find<SmoothFollow>().height == 4 && Find<SmoothFollow>().distance == 10);
+        Rigidbody rb = car.GetComponent<Rigidbody>();
+        rb.velocity = Vector3.zero;
+        car.transform.position = new Vector3(300, 150, 800);
+        Engine.Frame();
+        Assert.True(rb.velocity.x == 0 && rb.velocity.z == 0);
+        Assert.Equal(para.ParaStrength * 0.02f / rb.mass, rb.velocity.y, 6);
 
         Engine.SetAxis("Horizontal", 1);
         Engine.SetAxis("Vertical", 1);
@@ -130,11 +136,13 @@ public class RumbleTests : World
         Engine.Run(3);
         Assert.Equal(1, Find<LandingPad>().ContinuePanel.alpha);
 
+        Globals.LevelStars[2] = 3;
         Start(1);
         car.transform.position = new Vector3(0, 0, 500);
         Engine.BeginContact(car, GameObject.Find("LandingPad"), true);
         Engine.Run(1.1f);
         Assert.Equal("160", TextOf("ScoreTxt"));
+        Assert.Equal(3, Globals.LevelStars[2]);
     }
 
     [Fact]

@@ -207,7 +207,7 @@ public class ToolsTests : World
         Engine.Run(1.6f);
         Assert.Equal(0, b.alpha);
         Tools3WG.HideAllCg(new[] { a });
-        Assert.True(a.alpha == 0 && a.blocksRaycasts);
+        Assert.True(a.alpha == 0 && !a.blocksRaycasts);
         Assert.True(Tools3WG.GetCanvasFromGameObject("B") == b);
         Assert.Null(Tools3WG.GetCanvasFromGameObject((GameObject)null));
     }

@@ -35,12 +35,13 @@ namespace UnityEngine
         public float distance;
     }
 
-    /// <summary>Keeps its velocities; forces move nothing.</summary>
+    /// <summary>Keeps its velocities, which a force changes by its mass; nothing moves by them.</summary>
     public class Rigidbody : Component
     {
         public Vector3 velocity, angularVelocity;
+        public float mass = 1;
         public Vector3 position { get { return transform.position; } set { transform.position = value; } }
-        public void AddRelativeForce(Vector3 force, ForceMode mode) { }
+        public void AddRelativeForce(Vector3 force, ForceMode mode) { velocity += transform.rotation * force * (Time.deltaTime / mass); }
     }
 
     public class Collider : Component
