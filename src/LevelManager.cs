@@ -201,7 +201,7 @@ public class LevelManager : MonoBehaviour {
         // The score is zeroed before saving, so the same points can never be banked twice.
         TotalScore =0;
         // The int cast above drops fractions, e.g. 1000 cash plus a 12.7 score saves and shows 1012.
-        GlobalsSingleton.Instance.PlayerCash = (int)tmpPlayerCash;
+        GlobalsSingleton.Instance.PlayerCash = tmpPlayerCash;
         GlobalsSingleton.Instance.SaveProgress ();
         TotalScoreTxt.DOText ("0",1f,true,ScrambleMode.Numerals);
 
