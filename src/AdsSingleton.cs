@@ -17,7 +17,7 @@ public class AdsSingleton : MonoBehaviour {
 				if (m_Instance == null)
 				{
 					AdsSingleton  prefab=Resources.Load("AdsSingleton",typeof(AdsSingleton)) as AdsSingleton;
-					m_Instance=Instantiate(prefab) as AdsSingleton;
+					m_Instance=Instantiate(prefab);
 				}
 			}
 			return m_Instance;

@@ -44,7 +44,7 @@ public class LevelEditor : MonoBehaviour {
 	void CreatePanels(){
 		// Float division, so a partial last page still counts. For example, 17 prefabs give 2.125,
 		// which rounds up to 3 pages.
-		float NbPageFloat = ((float)Prefabs.Length / (float)itemParPage);
+		float NbPageFloat = ((float)Prefabs.Length / itemParPage);
 
 		NbPage = Mathf.Ceil (NbPageFloat);
 		Debug.Log (Prefabs.Length+" Prefab : donc "+NbPage+" Page divided "+NbPageFloat);
@@ -52,7 +52,7 @@ public class LevelEditor : MonoBehaviour {
 		int idItem=0;
 
 		for(int i=0;i<NbPage;i++){
-			GameObject NewPanel=(GameObject)GameObject.Instantiate (PagePrefab);
+			GameObject NewPanel=GameObject.Instantiate (PagePrefab);
 			NewPanel.transform.SetParent (PanelContainer, false);
 			Pages.Add (NewPanel);
 			for(int j=0;j<itemParPage;j++){
@@ -62,7 +62,7 @@ public class LevelEditor : MonoBehaviour {
 					Debug.Log ("Exiting");
 					return;
 				}
-				GameObject newItem=(GameObject)GameObject.Instantiate (BtPrefab);
+				GameObject newItem=GameObject.Instantiate (BtPrefab);
 				newItem.transform.GetChild (0).GetComponent<Text> ().text = Prefabs [idItem].name;
 				newItem.transform.SetParent (NewPanel.transform, false);
 

@@ -155,7 +155,7 @@ public class LevelManager : MonoBehaviour {
 
 		// The upper bound is exclusive with ints, so every spawn point can be picked.
 		int id= Random.Range (0, Spawns.Length);
-		car=(GameObject)GameObject.Instantiate (loadedObject, Spawns[id].transform.position, Spawns[id].transform.localRotation);
+		car=GameObject.Instantiate (loadedObject, Spawns[id].transform.position, Spawns[id].transform.localRotation);
         cam.SetPlayerCar(car);
         SetAICarsTarget(car.transform);
 

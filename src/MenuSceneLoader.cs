@@ -15,7 +15,7 @@ public class MenuSceneLoader : MonoBehaviour
         // Check if the menu has already been instantiated
         if (m_Go == null) {
             // Instantiate the menu from the assigned menu prefab.
-            m_Go = (GameObject)Instantiate(menuUI);
+            m_Go = Instantiate(menuUI);
         }
     }
 }

@@ -101,12 +101,12 @@ public class Roof_LevelManager : MonoBehaviour {
 	}
 	void SpawnVehicle()
 	{
-		Debug.Log((object)("Spawning " + CarLoaderParticle + (GlobalsSingleton.Instance.SelectedCar+1)));
+		Debug.Log("Spawning " + CarLoaderParticle + (GlobalsSingleton.Instance.SelectedCar+1));
 		// The prefab name is CarLoaderParticle plus the one-based car number, e.g. car index 2
 		// loads CarLoaderParticle + "3" from Resources.
 		GameObject _vehicle = (GameObject)Resources.Load(CarLoaderParticle + (GlobalsSingleton.Instance.SelectedCar+1));
 		Transform SPoint= FindObjectOfType<StartPoint>().transform;
-		car=(GameObject)Instantiate(_vehicle, SPoint.position+new Vector3(0,1.5f,0), SPoint.rotation);	
+		car=Instantiate(_vehicle, SPoint.position+new Vector3(0,1.5f,0), SPoint.rotation);	
 		CarScript=car.GetComponent<RCC_CarControllerV3>();
 		cam.SetPlayerCar (car);
 		SetAICarsTarget (car.transform);
@@ -191,7 +191,7 @@ public class Roof_LevelManager : MonoBehaviour {
 			Invoke("InterBanner",1);
 			Tools3WG.ShowMeThatFuckingCanvas(GameWinPanel,true,1,1);
 			Tools3WG.ShowMeThatFuckingCanvas(GameWinEndPanel,true,6,1);
-			ShowWinStars(CollectedStars*1.0f);
+			ShowWinStars(CollectedStars);
 		}
 	}
 	IEnumerator DisplayGameResult()

@@ -66,9 +66,9 @@ public class RumbleOverdriveManager : MonoBehaviour {
 	void SpawnCar()
 	{
 		Transform SPoint= FindObjectOfType<StartPoint>().transform;
-		Debug.Log((object)("Spawning " + CarLoaderParticle + (GlobalsSingleton.Instance.SelectedCar+1)));
+		Debug.Log("Spawning " + CarLoaderParticle + (GlobalsSingleton.Instance.SelectedCar+1));
 		GameObject _vehicle = (GameObject)Resources.Load(CarLoaderParticle + (GlobalsSingleton.Instance.SelectedCar+1));
-		car=(GameObject)Instantiate(_vehicle, SPoint.position+new Vector3(0,1.5f,0), SPoint.rotation);
+		car=Instantiate(_vehicle, SPoint.position+new Vector3(0,1.5f,0), SPoint.rotation);
 		// The car prefab must contain a child named "CamTarget".
 		FindObjectOfType<SmoothFollow>().target=Tools3WG.FindChildFromGameObject(car,"CamTarget").transform;
 		FindObjectOfType<ParachutteTrigger>().StartNow();
