@@ -71,7 +71,7 @@ public class Parachutte : MonoBehaviour {
             Physics.gravity = new Vector3 (0, -6, 0);
             // Killing by id first stops an unfinished close tween from fighting this open tween.
             DOTween.Kill ("Para");
-            ThePara.DOScale (new Vector3 (1, 1, 1), 1.75f).SetEase (Ease.OutElastic).SetId ("Para");
+            ThePara.DOScale (Vector3.one, 1.75f).SetEase (Ease.OutElastic).SetId ("Para");
             ParaOpened = true;
             _Cam.height = 4f;
             _Cam.distance = 10f;
@@ -85,7 +85,7 @@ public class Parachutte : MonoBehaviour {
             _car.canControl = true;
             Physics.gravity = new Vector3 (0, -12, 0);
             DOTween.Kill ("Para");
-            ThePara.DOScale (new Vector3 (0, 0, 0), 0.75f).SetEase (Ease.Linear).SetId ("Para");
+            ThePara.DOScale (Vector3.zero, 0.75f).SetEase (Ease.Linear).SetId ("Para");
             ParaOpened = false;
             _Cam.height = 4f;
             _Cam.distance = 6f;
@@ -148,7 +148,7 @@ public class Parachutte : MonoBehaviour {
             Vector3 Linea = Vector3.zero;
 
             //This is the force that keep you floting
-            Vector3 Linea1 = new Vector3 (0, 1, 0) * ParaStrength;
+            Vector3 Linea1 = Vector3.up * ParaStrength;
             // A full forward stick (Vforce 1) adds -4 x ParaStrength, three times the lift, so the
             // vehicle dives.
             Vector3 Linea2 = new Vector3 (0, -1 * Vforce, 0) * ParaStrength * 4;
