@@ -112,8 +112,8 @@ public class AdsSingleton : MonoBehaviour {
 		int BannerHeight=GoogleMobileAd.GetBanner(banner.id).height;
 		// Centred on the left quarter and on the vertical middle, e.g. 1920x1080 with 300x250
 		// gives x = 480 - 150 = 330, y = 540 - 125 = 415.
-		Vector2 BannerResolution =new Vector2((Screen.width/4)-(BannerWidth/2),(Screen.height/2)-(BannerHeight/2));
-		InterScreenBanner.SetBannerPosition((int)BannerResolution.x,(int)BannerResolution.y);
+		Vector2 BannerPosition =new Vector2((Screen.width/4)-(BannerWidth/2),(Screen.height/2)-(BannerHeight/2));
+		InterScreenBanner.SetBannerPosition((int)BannerPosition.x,(int)BannerPosition.y);
 	}
 
 	public void HideInterScreenBanner()

@@ -145,18 +145,18 @@ public class Parachutte : MonoBehaviour {
             CarRb.transform.localEulerAngles = new Vector3 (rotationX, CarRb.transform.localEulerAngles.y, CarRb.transform.localEulerAngles.z);
             CarRb.transform.Rotate (0, Hforce * RotSpeed, 0f);
 
-            Vector3 Linea = Vector3.zero;
+            Vector3 LinearForce = Vector3.zero;
 
             //This is the force that keep you floting
-            Vector3 Linea1 = Vector3.up * ParaStrength;
+            Vector3 LiftForce = Vector3.up * ParaStrength;
             // A full forward stick (Vforce 1) adds -4 x ParaStrength, three times the lift, so the
             // vehicle dives.
-            Vector3 Linea2 = new Vector3 (0, -1 * Vforce, 0) * ParaStrength * 4;
+            Vector3 DiveForce = new Vector3 (0, -1 * Vforce, 0) * ParaStrength * 4;
 
-            Linea += Linea1;
-            Linea += Linea2;
+            LinearForce += LiftForce;
+            LinearForce += DiveForce;
 
-            CarRb.AddRelativeForce (Linea, ForceMode.Force);
+            CarRb.AddRelativeForce (LinearForce, ForceMode.Force);
 
         }
     }

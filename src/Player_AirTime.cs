@@ -26,7 +26,7 @@ public class Player_AirTime : MonoBehaviour {
 	/// Seconds airborne before air time starts counting and the counter shows, so small bumps score
 	/// nothing.
 	/// </summary>
-	private float delayBeforAirTime=1f;
+	private float delayBeforeAirTime=1f;
 
     public bool GameOver;
 
@@ -91,7 +91,7 @@ public class Player_AirTime : MonoBehaviour {
                 dt.StartJump();
             }
             lateAirTimer += Time.deltaTime;
-			if (lateAirTimer >= delayBeforAirTime) {
+			if (lateAirTimer >= delayBeforeAirTime) {
 				ShowAirTime ();
 				airtime += Time.deltaTime*airTimeSpeed;
                 // Distance is measured along the world z axis only, e.g. takeoff at z 10 and

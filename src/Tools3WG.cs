@@ -21,22 +21,22 @@ public static class Tools3WG
     /// </summary>
     public static GameObject FindRandomRange(GameObject me, List<GameObject> listeObjects, Vector2 range)
     {
-        List<GameObject> IAsList = new List<GameObject>();
+        List<GameObject> inRange = new List<GameObject>();
         foreach (GameObject go in listeObjects)
         {
 
             if (Vector3.Distance(me.transform.position, go.transform.position) > range.x && Vector3.Distance(me.transform.position, go.transform.position) < range.y)
             {
-                IAsList.Add(go);
+                inRange.Add(go);
             }
         }
-        if (IAsList.Count == 0)
+        if (inRange.Count == 0)
         {
             return null;
         }
         else
         {
-            return IAsList[UnityEngine.Random.Range(0, IAsList.Count)];
+            return inRange[UnityEngine.Random.Range(0, inRange.Count)];
         }
     }
 
@@ -48,7 +48,7 @@ public static class Tools3WG
 
     public static GameObject FindNearestRange(GameObject me, List<GameObject> listeObjects, Vector2 range)
     {
-        GameObject IA = null;
+        GameObject nearest = null;
         // Starting at range.y makes it an exclusive upper bound. On equal distances the first
         // object found is kept.
         float minDist = range.y;
@@ -57,10 +57,10 @@ public static class Tools3WG
                 if (Vector3.Distance(me.transform.position, go.transform.position) > range.x && Vector3.Distance(me.transform.position, go.transform.position) < minDist)
                 {
                     minDist = Vector3.Distance(me.transform.position, go.transform.position);
-                    IA = go;
+                    nearest = go;
                 }
         }
-        return IA;
+        return nearest;
     }
 
     public static GameObject FindNearestRange(GameObject me, GameObject[] listeObjects, Vector2 range)
@@ -70,7 +70,7 @@ public static class Tools3WG
 
     public static GameObject FindFarestRange(GameObject me, List<GameObject> listeObjects, Vector2 range)
     {
-        GameObject IA = null;
+        GameObject farthest = null;
         // Starting at range.x makes it an exclusive lower bound. The result is null if nothing is
         // inside the range.
         float maxDist = range.x;
@@ -79,10 +79,10 @@ public static class Tools3WG
             if (Vector3.Distance(me.transform.position, go.transform.position) > maxDist && Vector3.Distance(me.transform.position, go.transform.position) < range.y)
             {
                 maxDist = Vector3.Distance(me.transform.position, go.transform.position);
-                IA = go;
+                farthest = go;
             }
         }
-        return IA;
+        return farthest;
     }
 
     public static GameObject FindFarestRange(GameObject me, GameObject[] listeObjects, Vector2 range)
