@@ -5,7 +5,7 @@ using UnityEngine;
 public class LandingPad : MonoBehaviour
 {
     private Rigidbody Carrb;
-    private bool AllReadyLanded;
+    private bool AlreadyLanded;
 
 
     public Transform TargetCenter;
@@ -26,10 +26,10 @@ public class LandingPad : MonoBehaviour
     }
     void OnTriggerEnter(Collider other)
     {
-        // AllReadyLanded keeps a second trigger contact from restarting the landing sequence.
-        if(other.tag == "Player" && AllReadyLanded == false)
+        // AlreadyLanded keeps a second trigger contact from restarting the landing sequence.
+        if(other.tag == "Player" && AlreadyLanded == false)
         {
-            AllReadyLanded = true;
+            AlreadyLanded = true;
             _rm.Landed = true;
             FindObjectOfType<Parachutte>().ClosePara();
             FindObjectOfType<RCC_CarControllerV3>().canControl = false;
@@ -44,10 +44,9 @@ public class LandingPad : MonoBehaviour
         Tools3WG.ShowMeThatFuckingCanvas(ScorePanel, true, 0f, 1f);
         yield return new WaitForSeconds(1f);
         distance = Vector3.Distance(TargetCenter.position, Carrb.transform.position);
-        float score = distance;
         // Score is 71.5 minus the distance in world units, rounded: 10 units off gives 62, and
         // anything beyond about 69.5 units is clamped up to 2.
-        int intscore = Mathf.RoundToInt(71.5f - score);
+        int intscore = Mathf.RoundToInt(71.5f - distance);
         intscore = Mathf.Clamp(intscore, 2, 500000);
         // The displayed value is the clamped score times 80, so it is never below 160.
         FindObjectOfType<GameResult>().DisplayScore(intscore * 80);
